@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Brilenor.UnityKit.Android
+{
+    /// <summary>
+    /// Empty class with no members; nothing in the shown code references it.
+    /// </summary>
+    public class CallBack
+    {
+        
+    }
+}
