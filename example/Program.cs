@@ -1,8 +1,10 @@
-// Plays the engine on Android: starts the kit as Unity does before the first scene.
+// Plays the engine on Android: starts the kit as Unity does before the first scene, puts two
+// toys in range, then does what a game's script would.
 using System;
 using System.Linq;
 using System.Reflection;
 using Brilenor.UnityKit.Android;
+using com.brilenor.sdklibrary;
 using UnityEngine;
 
 Application.platform = RuntimePlatform.Android;
@@ -13,3 +15,18 @@ foreach (MethodInfo start in typeof(JavaInterface).Assembly.GetTypes()
     start.Invoke(null, null);
     Console.WriteLine($"started: {start.DeclaringType.Name}.{start.Name}");
 }
+
+BrilenorSDK.toys.Add(new BrilenorToy { toyId = "toy-1", type = "mission2", deviceName = "Mission 2", battery = 85, rssi = -55 });
+BrilenorSDK.toys.Add(new BrilenorToy { toyId = "toy-2", type = "solacepro", deviceName = "Solace Pro", battery = 60, rssi = -70 });
+
+string firstToy = null;
+ZenveLinSDK.AddGetNewToysListener(toy =>
+{
+    Console.WriteLine($"found: {toy.toyId} {toy.deviceName} ({toy.type}), battery {toy.battery}, rssi {toy.rssi}");
+    firstToy ??= toy.toyId;
+});
+ZenveLinSDK.AddSearchToysResultListener((result, error) => Console.WriteLine($"search: {result} {error?.code} {error?.msg}"));
+ZenveLinSDK.AddToysStatusChangedListener((toyId, status) => Console.WriteLine($"status: {toyId} {status}"));
+
+ZenveLinSDK.SearchToys();
+ZenveLinSDK.ConnectToy(firstToy);
