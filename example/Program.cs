@@ -1,5 +1,6 @@
 // Plays the engine on Android: starts the kit as Unity does before the first scene, puts two
-// toys in range, then does what a game's script would.
+// toys in range, then does what a game's script would: searches, connects the first toy found, and
+// sends it a vibration and GET_BATTERY.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -27,6 +28,10 @@ ZenveLinSDK.AddGetNewToysListener(toy =>
 });
 ZenveLinSDK.AddSearchToysResultListener((result, error) => Console.WriteLine($"search: {result} {error?.code} {error?.msg}"));
 ZenveLinSDK.AddToysStatusChangedListener((toyId, status) => Console.WriteLine($"status: {toyId} {status}"));
+ZenveLinSDK.AddCommandResultGotListener((result, data) => Console.WriteLine($"command: {result} {data}"));
+ZenveLinSDK.AddBatteryChangedListener((toyId, battery) => Console.WriteLine($"battery: {toyId} {battery}"));
 
 ZenveLinSDK.SearchToys();
 ZenveLinSDK.ConnectToy(firstToy);
+ZenveLinSDK.SendCommand(firstToy, new BrilenorCommand { type = BrilenorCommandType.VIBRATE, value = 10 });
+ZenveLinSDK.SendCommand(firstToy, new BrilenorCommand { type = BrilenorCommandType.GET_BATTERY });
