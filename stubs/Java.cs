@@ -1,7 +1,8 @@
 // Stand-in for the Java side, which does not run here: Unity's player activity and the toy
 // library com.brilenor.sdklibrary, as C# classes under the Java names that the kit reaches
-// through the bridge of stubs/UnityEngine.cs. Only the members the kit calls. The toys in range
-// are whatever the caller puts in BrilenorSDK.toys.
+// through the bridge of stubs/UnityEngine.cs. Only the members the kit calls, and what plays the
+// toys in their place: the toys in range are those put in BrilenorSDK.toys, bluetoothEnabled
+// turns Bluetooth off, and BrilenorSDK.report is what a toy says by itself.
 using System;
 using System.Collections.Generic;
 using System.Linq;
