@@ -282,7 +282,7 @@ namespace com.brilenor.sdklibrary
 
         public void sendCommands(string toyId, int[] commands, int[] values, AndroidJavaProxy l)
         {
-            if (!toys.Exists(t => t.toyId == toyId && t.status == 1))
+            if (ConnectedToy(toyId) == null)
             {
                 l.Invoke("onError", NotConnected(toyId));
                 return;
@@ -298,12 +298,17 @@ namespace com.brilenor.sdklibrary
         /// </summary>
         private BrilenorToy Connected(string toyId)
         {
-            BrilenorToy toy = toys.Find(t => t.toyId == toyId && t.status == 1);
+            BrilenorToy toy = ConnectedToy(toyId);
             if (toy == null)
             {
                 report(toyId, "OnSendCommandErrorListener", "sendCommandError", toyId, NotConnected(toyId));
             }
             return toy;
+        }
+
+        private static BrilenorToy ConnectedToy(string toyId)
+        {
+            return toys.Find(t => t.toyId == toyId && t.status == 1);
         }
 
         private static BrilenorError NotConnected(string toyId)
