@@ -64,11 +64,17 @@ namespace UnityEngine
 
         protected object Invoke(string methodName, BindingFlags kind, object[] args)
         {
-            // A Java method is found by its name and number of parameters.
-            MethodInfo method = javaClass.GetMethods(kind | BindingFlags.Public)
-                .First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             object[] javaArgs = args.Select(a => a is AndroidJavaObject o ? o.javaObject : a).ToArray();
-            return method.Invoke(javaObject, BindingFlags.DoNotWrapExceptions, null, javaArgs, null);
+            return InvokeMethod(javaClass, kind | BindingFlags.Public, javaObject, methodName, javaArgs);
+        }
+
+        /// <summary>
+        /// Calls the method of that name and number of parameters, as the bridge finds a method.
+        /// </summary>
+        internal static object InvokeMethod(Type type, BindingFlags flags, object target, string methodName, object[] args)
+        {
+            MethodInfo method = type.GetMethods(flags).First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+            return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         protected object Field(string fieldName, BindingFlags kind)
@@ -125,10 +131,8 @@ namespace UnityEngine
         /// </summary>
         public void Invoke(string methodName, params object[] args)
         {
-            MethodInfo method = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             object[] wrapped = args.Select(a => a == null || a is string || a.GetType().IsPrimitive ? a : AndroidJavaObject.Wrap(a)).ToArray();
-            method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, wrapped, null);
+            AndroidJavaObject.InvokeMethod(GetType(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, this, methodName, wrapped);
         }
     }
 }
