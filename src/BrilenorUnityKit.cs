@@ -329,9 +329,9 @@ namespace Brilenor.UnityKit.Android
         void touchModeFeedback(AndroidJavaObject list)
         {
             List<FeedBackDataForMission2> resultOfMission2 = new List<FeedBackDataForMission2>();
-            // Reads a field named "size" via Get, not the size() method; the loop trusts that
-            // value as the item count, and each index is fetched with get(i).
-            int size = list.Get<int>("size");
+            // The item count comes from the list's size() method, and each index is fetched
+            // with get(i).
+            int size = list.Call<int>("size");
             for (int i = 0; i < size; i++)
             {
                 // Each item is read as a map: its keys are walked and get(key) looks up the value.
@@ -432,9 +432,9 @@ namespace Brilenor.UnityKit.Android
         void touchModeFeedback(AndroidJavaObject list)
         {
             List<FeedBackDataForSolacePro> result = new List<FeedBackDataForSolacePro>();
-            // Same parsing as the Mission2 feedback: the count comes from a "size" field, and each
+            // Same parsing as the Mission2 feedback: the count comes from size(), and each
             // item is a map whose numeric values fill direction, speed and position.
-            int size = list.Get<int>("size");
+            int size = list.Call<int>("size");
             for (int i = 0; i < size; i++)
             {
                 AndroidJavaObject item = list.Call<AndroidJavaObject>("get", i);

@@ -37,15 +37,16 @@ namespace java.util
     public class ArrayList
     {
         private object[] elementData = new object[0];
-        private int size;
 
         public void add(object e)
         {
-            Array.Resize(ref elementData, size + 1);
-            elementData[size++] = e;
+            Array.Resize(ref elementData, elementData.Length + 1);
+            elementData[^1] = e;
         }
 
         public object get(int index) { return elementData[index]; }
+
+        public int size() { return elementData.Length; }
     }
 
     public class HashMap
