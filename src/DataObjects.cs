@@ -42,7 +42,7 @@ namespace Brilenor.UnityKit.Android
         VIBRATE1 = 102,
         VIBRATE2 = 103,
         VIBRATE3 = 104,
-        ROTATE = 10,
+        ROTATE = 105,
         PUMP = 106,
         THRUSTRING = 107,
         FINGERING = 108,

@@ -19,14 +19,16 @@ namespace Brilenor.UnityKit.Tests
             ZenveLinSDK.SendCommand("command-1", new BrilenorCommand { type = BrilenorCommandType.VIBRATE, value = 20 });
             ZenveLinSDK.SendCommand("command-1", new BrilenorCommand { type = BrilenorCommandType.VIBRATE, value = 21 });
             ZenveLinSDK.SendCommand("command-missing", new BrilenorCommand { type = BrilenorCommandType.VIBRATE, value = 5 });
+            ZenveLinSDK.SendCommand("command-1", new BrilenorCommand { type = BrilenorCommandType.ROTATE, value = 5 });
 
-            Assert.Equal(3, results.Count);
+            Assert.Equal(4, results.Count);
             Assert.Equal((CommandResultType.SUCCESS, "Command 101 sent to command-1"), results[0]);
             Assert.Equal((CommandResultType.ERROR, "Command 101 has a value out of 0 to 20"), results[1]);
             Assert.Equal(CommandResultType.ERROR, results[2].Item1);
             CommandErrorData error = Assert.IsType<CommandErrorData>(results[2].Item2);
             Assert.Equal(("command-missing", BrilenorSDK.TOY_NOT_CONNECTED.ToString(), "Toy command-missing is not connected"),
                 (error.toyId, error.code, error.message));
+            Assert.Equal((CommandResultType.SUCCESS, "Command 105 sent to command-1"), results[3]);
         }
 
         [Fact]
