@@ -335,8 +335,8 @@ namespace Brilenor.UnityKit.Android
             for (int i = 0; i < size; i++)
             {
                 // Each item is read as a map: its keys are walked and get(key) looks up the value.
-                // Item references are not disposed here, unlike the key set, iterator and values.
-                AndroidJavaObject item = list.Call<AndroidJavaObject>("get", i);
+                // The item is disposed with the key set, iterator and values.
+                using (AndroidJavaObject item = list.Call<AndroidJavaObject>("get", i))
                 using (AndroidJavaObject keySet = item.Call<AndroidJavaObject>("keySet")) 
                 using (AndroidJavaObject iterator = keySet.Call<AndroidJavaObject>("iterator"))
                 {
@@ -437,8 +437,7 @@ namespace Brilenor.UnityKit.Android
             int size = list.Call<int>("size");
             for (int i = 0; i < size; i++)
             {
-                AndroidJavaObject item = list.Call<AndroidJavaObject>("get", i);
-                
+                using (AndroidJavaObject item = list.Call<AndroidJavaObject>("get", i))
                 using (AndroidJavaObject keySet = item.Call<AndroidJavaObject>("keySet")) 
                 using (AndroidJavaObject iterator = keySet.Call<AndroidJavaObject>("iterator"))
                 {
