@@ -154,9 +154,9 @@ namespace Brilenor.UnityKit.Android
     internal class OnSendCommandErrorListener : AndroidJavaProxy
     {
         private Action<string, string, string> onSendCommandErrorFunc;
-        public void initCallBack(Action<string, string, string> onSendCommandErro)
+        public void initCallBack(Action<string, string, string> onSendCommandError)
         {
-            onSendCommandErrorFunc = onSendCommandErro;
+            onSendCommandErrorFunc = onSendCommandError;
         }
         public OnSendCommandErrorListener() : base("com.brilenor.sdklibrary.callBack.OnSendCommandErrorListener") {}
         
@@ -316,13 +316,13 @@ namespace Brilenor.UnityKit.Android
             this.onGetTouchLevel = onGetTouchLevel;
         }
         
-        void getTouchMode(int var1)
+        void getTouchMode(int touchMode)
         {
             if(onGetTouchMode != null)
             {
                 // The raw int is cast straight to the enum with no range check, so values without
                 // a named member pass through.
-                onGetTouchMode((TouchModeOfMission2)var1);
+                onGetTouchMode((TouchModeOfMission2)touchMode);
             }
         }
 
@@ -384,11 +384,11 @@ namespace Brilenor.UnityKit.Android
         /// <summary>
         /// The three values are forwarded in the order Java supplies them.
         /// </summary>
-        void getTouchValue(int var1, int var2, int var3)
+        void getTouchValue(int strength1, int strength2, int strength3)
         {
             if(onGetStrengths != null)
             {
-                onGetStrengths(var1, var2, var3);
+                onGetStrengths(strength1, strength2, strength3);
             }
         }
 
@@ -412,10 +412,10 @@ namespace Brilenor.UnityKit.Android
         /// <summary>
         /// The site handler and the feedback handler are set together; either may be null.
         /// </summary>
-        public void initCallBack(Action<int, int> getSiteCallback, Action<List<FeedBackDataForSolacePro>> onGetResul)
+        public void initCallBack(Action<int, int> getSiteCallback, Action<List<FeedBackDataForSolacePro>> onGetResult)
         {
             this.getSiteCallback = getSiteCallback;
-            this.onGetResult = onGetResul;
+            this.onGetResult = onGetResult;
         }
 
         /// <summary>
